@@ -313,6 +313,7 @@ namespace WindowsFormsApplication1
         public static Image ResizeProportional(this Image img, int width, int height, bool enlarge)
         {
             double ratio = Math.Max((double)img.Width / (double)width, (double)img.Height / (double)height);
+            if (!enlarge && ratio < 1) ratio = 1;
             if ((int)Math.Round(img.Width / ratio) == 0 || (int)Math.Round(img.Height / ratio) == 0) return img;
             return img.Resize(0, 0, img.Width, img.Height, (int)Math.Round(img.Width / ratio), (int)Math.Round(img.Height / ratio));
         }

@@ -97,6 +97,8 @@ namespace WindowsFormsApplication1.Tests
             Assert.Equal(new Size(10, 10), resized.Size);
             Assert.Equal(Color.Blue.ToArgb(), resized.GetPixel(5, 5).ToArgb());
             Assert.Equal(new Size(20, 10), bmp.ResizeProportional(20, 20, false).Size);
+            Assert.Equal(new Size(40, 20), bmp.ResizeProportional(80, 80, false).Size);
+            Assert.Equal(new Size(80, 40), bmp.ResizeProportional(80, 80, true).Size);
             Bitmap cropExcess = (Bitmap)bmp.ResizeCropExcess(10, 20);
             Assert.Equal(new Size(10, 20), cropExcess.Size);
             Assert.Equal(Color.Red.ToArgb(), cropExcess.GetPixel(1, 10).ToArgb());
