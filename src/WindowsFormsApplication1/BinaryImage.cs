@@ -53,10 +53,10 @@ namespace WindowsFormsApplication1
             }
 
             img_length = image.Size.Height;
-            img_weight = image.Size.Width;
+            img_width = image.Size.Width;
             Xmax = 0;
             Ymax = 0;
-            Xmin = img_weight;
+            Xmin = img_width;
             Ymin = img_length;
             int length = image.Size.Width * image.Size.Height;
             byte[] lattice_calc = new byte[length];
@@ -96,21 +96,21 @@ namespace WindowsFormsApplication1
                     {
                         lattice_calc[i] = 0x00;
                         //==============================记录矩形范围==============================
-                        if (i % img_weight > Xmax)
+                        if (i % img_width > Xmax)
                         {
-                            Xmax = i % img_weight;
+                            Xmax = i % img_width;
                         }
-                        if (i % img_weight < Xmin)
+                        if (i % img_width < Xmin)
                         {
-                            Xmin = i % img_weight;
+                            Xmin = i % img_width;
                         }
-                        if (i / img_weight > Ymax)
+                        if (i / img_width > Ymax)
                         {
-                            Ymax = i / img_weight;
+                            Ymax = i / img_width;
                         }
-                        if (i / img_weight < Ymin)
+                        if (i / img_width < Ymin)
                         {
-                            Ymin = i / img_weight;
+                            Ymin = i / img_width;
                         }
                     }
                     i++;
@@ -122,7 +122,7 @@ namespace WindowsFormsApplication1
             if (Xmax == 0 && Ymax == 0)
             {
                 //未找到黑点时使用整幅图像
-                Xmax = img_weight - 1;
+                Xmax = img_width - 1;
                 Ymax = img_length - 1;
                 Xmin = 0;
                 Ymin = 0;
@@ -141,7 +141,7 @@ namespace WindowsFormsApplication1
                 {
                     for (int jj = Xmin, nnn = 0; jj <= Xmax; jj++, nnn++)
                     {
-                        lattice_char[mmm * Lattice_char_width + nnn] = lattice_calc[ii * img_weight + jj];
+                        lattice_char[mmm * Lattice_char_width + nnn] = lattice_calc[ii * img_width + jj];
                     }
                 }
             }
@@ -157,19 +157,19 @@ namespace WindowsFormsApplication1
         public void show_img(Graphics g)
         {
             g.Clear(Color.White);
-            if (img_weight != 0 && img_length != 0)
+            if (img_width != 0 && img_length != 0)
             {
-                Bitmap image = new Bitmap(img_weight, img_length, System.Drawing.Imaging.PixelFormat.Format8bppIndexed);
-                Rectangle rect = new Rectangle(0, 0, img_weight, img_length);
+                Bitmap image = new Bitmap(img_width, img_length, System.Drawing.Imaging.PixelFormat.Format8bppIndexed);
+                Rectangle rect = new Rectangle(0, 0, img_width, img_length);
                 BitmapData bmpData = image.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format8bppIndexed);
                 IntPtr ptr = bmpData.Scan0;
                 int bytes = bmpData.Stride * img_length;
-                int lattice_end = bmpData.Stride - img_weight;
+                int lattice_end = bmpData.Stride - img_width;
                 byte[] rgbValues = new byte[bmpData.Stride * img_length];
                 Array.Clear(rgbValues, 0, bmpData.Stride * img_length);
                 for (int ii = 0; ii < img_length; ii++)
                 {
-                    Array.Copy(this.lattice_show, ii * this.img_weight, rgbValues, ii * bmpData.Stride, this.img_weight);
+                    Array.Copy(this.lattice_show, ii * this.img_width, rgbValues, ii * bmpData.Stride, this.img_width);
                 }
                 System.Runtime.InteropServices.Marshal.Copy(rgbValues, 0, ptr, rgbValues.Length);
                 image.UnlockBits(bmpData);
@@ -187,10 +187,10 @@ namespace WindowsFormsApplication1
         public void show_grayimg(Graphics g)
         {
             g.Clear(Color.White);
-            if (img_weight != 0 && img_length != 0)
+            if (img_width != 0 && img_length != 0)
             {
-                Bitmap image = new Bitmap(img_weight, img_length, PixelFormat.Format24bppRgb);
-                Rectangle rect = new Rectangle(0, 0, img_weight, img_length);
+                Bitmap image = new Bitmap(img_width, img_length, PixelFormat.Format24bppRgb);
+                Rectangle rect = new Rectangle(0, 0, img_width, img_length);
                 BitmapData bmpData = image.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
                 IntPtr ptr = bmpData.Scan0;
                 int bytes = bmpData.Stride * bmpData.Height;
@@ -205,7 +205,7 @@ namespace WindowsFormsApplication1
 
         public char_lattice char_single = new char_lattice();
         private int img_length = 0;
-        private int img_weight = 0;
+        private int img_width = 0;
 
         /// <summary>
         /// 将指定行列范围内的黑点提取到语气字点阵中
