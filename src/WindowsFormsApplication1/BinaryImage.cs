@@ -220,7 +220,7 @@ namespace WindowsFormsApplication1
             //用于根据字的长宽，记录转换为矩阵阵列的维度
             int iSize = iEightTimes(Lattice_char_width > Lattice_char_height ? Lattice_char_width + Lattice_char_width / 2 : Lattice_char_height + Lattice_char_height / 2);
             char_single = new char_lattice(iSize);
-            int temp_sessionH = 0, temp_sessionW = 0;
+            int temp_y = 0, temp_x = 0;
             //使用字的点域的行列下标范围，提取转换点域数据存储在当前图像里
             for (int i = h_b; i <= h_e; i++)
             {
@@ -228,11 +228,11 @@ namespace WindowsFormsApplication1
                 {
                     if (lattice_char[i * Lattice_char_width + j] <= 2)//区分黑点和白点
                     {
-                        char_single.change_black(temp_sessionW, temp_sessionH);
+                        char_single.change_black(temp_x, temp_y);
                     }
-                    temp_sessionW++;
+                    temp_x++;
                 }
-                temp_sessionW = 0; temp_sessionH++;
+                temp_x = 0; temp_y++;
             }
             //基于阈值将所有点域存储在点域存储阵列里
             char_single.putter();
@@ -242,13 +242,13 @@ namespace WindowsFormsApplication1
         /// <summary>
         /// 得到一个不小于输入且不小于32的最小8的倍数，用于点域阵列维度的估算
         /// </summary>
-        /// <param name="iMum">点域的宽高的较大值</param>
+        /// <param name="iNum">点域的宽高的较大值</param>
         /// <returns></returns>
-        public int iEightTimes(int iMum)
+        public int iEightTimes(int iNum)
         {
             for (int i = 4; i < 10000; i++)
             {
-                if (iMum <= (i * 8))
+                if (iNum <= (i * 8))
                     return i * 8;
             }
             return 32;
