@@ -321,22 +321,22 @@ namespace WindowsFormsApplication1
         {
             double ratio = (double)img.Width / (double)img.Height;
             double dstRatio = (double)dstWidth / (double)dstHeight;
-            int dstX, dstY, srcWidth, srcHeight;
+            int srcX, srcY, srcWidth, srcHeight;
             if (ratio < dstRatio)
             {
                 srcHeight = dstHeight * img.Width / dstWidth;
-                dstY = (img.Height - srcHeight) / 2;
+                srcY = (img.Height - srcHeight) / 2;
                 srcWidth = img.Width;
-                dstX = 0;
+                srcX = 0;
             }
             else
             {
                 srcWidth = dstWidth * img.Height / dstHeight;
-                dstX = (img.Width - srcWidth) / 2;
+                srcX = (img.Width - srcWidth) / 2;
                 srcHeight = img.Height;
-                dstY = 0;
+                srcY = 0;
             }
-            return img.Resize(dstX, dstY, srcWidth, srcHeight, dstWidth, dstHeight);
+            return img.Resize(srcX, srcY, srcWidth, srcHeight, dstWidth, dstHeight);
         }
         public static Image Crop(this Image image, Rectangle selection)
         {
