@@ -163,8 +163,6 @@ namespace WindowsFormsApplication1
                 Rectangle rect = new Rectangle(0, 0, img_width, img_length);
                 BitmapData bmpData = image.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format8bppIndexed);
                 IntPtr ptr = bmpData.Scan0;
-                int bytes = bmpData.Stride * img_length;
-                int lattice_end = bmpData.Stride - img_width;
                 byte[] rgbValues = new byte[bmpData.Stride * img_length];
                 Array.Clear(rgbValues, 0, bmpData.Stride * img_length);
                 for (int ii = 0; ii < img_length; ii++)
@@ -267,9 +265,7 @@ namespace WindowsFormsApplication1
             BitmapData bmpData = image.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format8bppIndexed);
 
             IntPtr ptr = bmpData.Scan0;
-            int bytes = bmpData.Stride * Lattice_char_height;
             //按行复制矩阵数据，因为扫描行末尾有填充
-            int lattice_end = bmpData.Stride - Lattice_char_width;
             byte[] rgbValues = new byte[bmpData.Stride * Lattice_char_height];
             Array.Clear(rgbValues, 0, bmpData.Stride * Lattice_char_height);
 
@@ -312,15 +308,15 @@ namespace WindowsFormsApplication1
 
         public static Image ResizeProportional(this Image img, int width, int height, bool enlarge)
         {
-            double ratio = Math.Max((double)img.Width / (double)width, (double)img.Height / (double)height);
+            double ratio = Math.Max((double)img.Width / width, (double)img.Height / height);
             if (!enlarge && ratio < 1) ratio = 1;
             if ((int)Math.Round(img.Width / ratio) == 0 || (int)Math.Round(img.Height / ratio) == 0) return img;
             return img.Resize(0, 0, img.Width, img.Height, (int)Math.Round(img.Width / ratio), (int)Math.Round(img.Height / ratio));
         }
         public static Image ResizeCropExcess(this Image img, int dstWidth, int dstHeight)
         {
-            double ratio = (double)img.Width / (double)img.Height;
-            double dstRatio = (double)dstWidth / (double)dstHeight;
+            double ratio = (double)img.Width / img.Height;
+            double dstRatio = (double)dstWidth / dstHeight;
             int srcX, srcY, srcWidth, srcHeight;
             if (ratio < dstRatio)
             {
