@@ -423,7 +423,7 @@ namespace WindowsFormsApplication1
         /// <param name="x">单字风格对比结果</param>
         /// <param name="y">单字风格对比结果</param>
         /// <returns>单字风格对比结果差值</returns>
-        private int CompareDinosByLength(char_lattice_singlestyle x, char_lattice_singlestyle y)
+        private int CompareBySimilar(char_lattice_singlestyle x, char_lattice_singlestyle y)
         {
             int xs = (int)(x.similar * 10000);
             int ys = (int)(y.similar * 10000);
@@ -466,8 +466,8 @@ namespace WindowsFormsApplication1
             {
                 OtherFontFamily.Add(family.Name);
             }
-            Bitmap aa = new Bitmap(10, 10);
-            Graphics graphics = Graphics.FromImage(aa);
+            Bitmap bitmap = new Bitmap(10, 10);
+            Graphics graphics = Graphics.FromImage(bitmap);
             IntPtr hDC = graphics.GetHdc();    //获取句柄
             LogFont textLf = new LogFont();
             textLf.lfCharSet = FontCharSet.DEFAULT_CHARSET;  //将DEFAULT_CHARSET作为适用形态
@@ -492,7 +492,7 @@ namespace WindowsFormsApplication1
 
             graphics.ReleaseHdc(hDC);//释放句柄
             graphics.Dispose();
-            aa.Dispose();
+            bitmap.Dispose();
 
             //基于点阵大小，确定字符大小
             int cSize;
@@ -557,12 +557,12 @@ namespace WindowsFormsApplication1
         public void similar(char_lattice compare)
         {
             //对每个单字风格进行相似度计算
-            foreach (char_lattice_singlestyle findl in lists)
+            foreach (char_lattice_singlestyle singlestyle in lists)
             {
-                findl.similarchar(compare);
+                singlestyle.similarchar(compare);
             }
             //将单字风格按相似度降序排序
-            lists.Sort(new Comparison<char_lattice_singlestyle>(CompareDinosByLength));
+            lists.Sort(CompareBySimilar);
         }
 
         /// <summary>
