@@ -488,7 +488,7 @@ namespace WindowsFormsApplication1
                 twoFontChar = FontCharSet.GB2312_CHARSET;
             }
 
-            int rrst = EnumFontFamiliesEx(hDC, textLf, new EnumFontExDelegate(enumFontEx), IntPtr.Zero, 0);//枚举指定系统字体
+            EnumFontFamiliesEx(hDC, textLf, new EnumFontExDelegate(enumFontEx), IntPtr.Zero, 0);//枚举指定系统字体
 
             graphics.ReleaseHdc(hDC);//释放句柄
             graphics.Dispose();
@@ -593,7 +593,7 @@ namespace WindowsFormsApplication1
         private bool IsGBKCode(string word)
         {
             Encoding gb = Encoding.GetEncoding("GBK");
-            byte[] bs = gb.GetBytes(word.ToString());
+            byte[] bs = gb.GetBytes(word);
             if (bs.Length <= 1) return false;
             byte byte1 = bs[0];
             byte byte2 = bs[1];
@@ -622,7 +622,7 @@ namespace WindowsFormsApplication1
         private bool IsBig5Code(string word)
         {
             Encoding big5 = Encoding.GetEncoding("Big5");
-            byte[] bs = big5.GetBytes(word.ToString());
+            byte[] bs = big5.GetBytes(word);
             if (bs.Length <= 1) return false;
             byte byte1 = bs[0];
             byte byte2 = bs[1];
