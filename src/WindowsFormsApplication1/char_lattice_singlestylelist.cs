@@ -429,8 +429,8 @@ namespace WindowsFormsApplication1
             int ys = (int)(y.similar * 10000);
             return ys - xs;
         }
-        private List<string> OneFontFamily = new List<string>();
-        private List<string> OtherFontFamily = new List<string>();
+        private List<string> SuitableFontFamily = new List<string>();
+        private List<string> InstalledFontFamily = new List<string>();
         /// <summary>
         /// 单个字的多个字体点阵，按照相似度降序排序
         /// </summary>
@@ -455,16 +455,16 @@ namespace WindowsFormsApplication1
         public void init(char word, double ratioR, double ratioG, double ratioB, int H, int W, int L)
         {
             lists.Clear();
-            OtherFontFamily.Clear();
-            OneFontFamily.Clear();
+            InstalledFontFamily.Clear();
+            SuitableFontFamily.Clear();
 
-            //OtherFontFamily 为枚举到的系统所有字体，OneFontFamily 为枚举到的、适用于当前形态的系统所有字体
+            //InstalledFontFamily 为枚举到的系统所有字体，SuitableFontFamily 为枚举到的、适用于当前形态的系统所有字体
 
             //枚举系统字体
             InstalledFontCollection MyFont = new InstalledFontCollection();
             foreach (FontFamily family in MyFont.Families)
             {
-                OtherFontFamily.Add(family.Name);
+                InstalledFontFamily.Add(family.Name);
             }
             Bitmap bitmap = new Bitmap(10, 10);
             Graphics graphics = Graphics.FromImage(bitmap);
@@ -474,18 +474,18 @@ namespace WindowsFormsApplication1
             //基于字库中字的编码，优先确定适用于当前字的形态
             if (IsGBCode(word.ToString()))
             {
-                oneFontChar = FontCharSet.GB2312_CHARSET;
-                twoFontChar = FontCharSet.GB2312_CHARSET;
+                defaultFontCharSet = FontCharSet.GB2312_CHARSET;
+                alternateFontCharSet = FontCharSet.GB2312_CHARSET;
             }
             else if (IsBig5Code(word.ToString()))
             {
-                oneFontChar = FontCharSet.CHINESEBIG5_CHARSET;
-                twoFontChar = FontCharSet.CHINESEBIG5_CHARSET;
+                defaultFontCharSet = FontCharSet.CHINESEBIG5_CHARSET;
+                alternateFontCharSet = FontCharSet.CHINESEBIG5_CHARSET;
             }
             else
             {
-                oneFontChar = FontCharSet.ANSI_CHARSET;
-                twoFontChar = FontCharSet.GB2312_CHARSET;
+                defaultFontCharSet = FontCharSet.ANSI_CHARSET;
+                alternateFontCharSet = FontCharSet.GB2312_CHARSET;
             }
 
             EnumFontFamiliesEx(hDC, textLf, new EnumFontExDelegate(enumFontEx), IntPtr.Zero, 0);//枚举指定系统字体
@@ -502,7 +502,7 @@ namespace WindowsFormsApplication1
                 cSize = W * 24 / LF_FACESIZE;
             int cMax = cSize + cSize / 2;//通过字符尺寸的设置项来调节记录的字体大小范围
             //基于OneFontFamily中字体，产生不同字体和大小的字点阵数据
-            foreach (string cName in OneFontFamily)
+            foreach (string cName in SuitableFontFamily)
             {
                 for (int i = cSize; i <= cMax; i++)
                 {
@@ -523,11 +523,11 @@ namespace WindowsFormsApplication1
         /// <summary>
         /// 默认编码的形态
         /// </summary>
-        FontCharSet oneFontChar;
+        FontCharSet defaultFontCharSet;
         /// <summary>
         /// 备选编码的形态
         /// </summary>
-        FontCharSet twoFontChar;
+        FontCharSet alternateFontCharSet;
         /// <summary>
         /// 枚举系统字体的回调函数
         /// </summary>
@@ -543,9 +543,9 @@ namespace WindowsFormsApplication1
         /// <returns>返回1以继续枚举</returns>
         private int enumFontEx(ref EnumLogFontEx lpelfe, IntPtr lpntme, int FontType, int lParam)
         {
-            if (!OneFontFamily.Contains(lpelfe.elfFullName) && (lpelfe.elfLogFont.lfCharSet == oneFontChar || lpelfe.elfLogFont.lfCharSet == twoFontChar) && OtherFontFamily.Contains(lpelfe.elfFullName))//字体字符集为默认或备选形态时
+            if (!SuitableFontFamily.Contains(lpelfe.elfFullName) && (lpelfe.elfLogFont.lfCharSet == defaultFontCharSet || lpelfe.elfLogFont.lfCharSet == alternateFontCharSet) && InstalledFontFamily.Contains(lpelfe.elfFullName))//字体字符集为默认或备选形态时
             {
-                OneFontFamily.Add(lpelfe.elfFullName);
+                SuitableFontFamily.Add(lpelfe.elfFullName);
             }
             return 1;
         }
