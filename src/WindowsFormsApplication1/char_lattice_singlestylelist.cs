@@ -501,7 +501,7 @@ namespace WindowsFormsApplication1
             else
                 cSize = W * 24 / LF_FACESIZE;
             int cMax = cSize + cSize / 2;//通过字符尺寸的设置项来调节记录的字体大小范围
-            //基于OneFontFamily中字体，产生不同字体和大小的字点阵数据
+            //基于SuitableFontFamily中字体，产生不同字体和大小的字点阵数据
             foreach (string cName in SuitableFontFamily)
             {
                 for (int i = cSize; i <= cMax; i++)
